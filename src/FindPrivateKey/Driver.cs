@@ -61,4 +61,8 @@ namespace FindPrivateKeyWpf
 
     }
 
+    internal enum CryptGetProvParamType
+    {
+    }
+
 }
