@@ -9,10 +9,14 @@ namespace FindPrivateKeyWpf
         public string GetUniqueName(CertificateData certData)
         {
             var cert = LoadCertificate(certData.StoreName, certData.StoreLocation, certData.SubjectName, certData.FindType);
-            var privateKey = (RSACng)cert.GetRSAPrivateKey();
+            var privateKey = cert.GetRSAPrivateKey();
+            if (privateKey is RSACryptoServiceProvider cspKey)
+            {
+                return cspKey.CspKeyContainerInfo.UniqueKeyContainerName;
+            }
             if (privateKey != null)
             {
-                return privateKey.Key.UniqueName;
+                return ((RSACng)privateKey).Key.UniqueName;
             }
             return "Private key not found!";
         }

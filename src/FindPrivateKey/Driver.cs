@@ -12,11 +12,15 @@ namespace FindPrivateKeyWpf
         public String GetUniqueName(CertificateData certData)
         {
             X509Certificate2 cert = LoadCertificate(certData.StoreName, certData.StoreLocation, certData.SubjectName, certData.FindType);
-            RSACng rsa = (RSACng)cert.GetRSAPrivateKey();
+            RSA rsa = cert.GetRSAPrivateKey();
 
+            if (rsa is RSACryptoServiceProvider csp)
+            {
+               return csp.CspKeyContainerInfo.UniqueKeyContainerName;
+            }
             if (rsa != null)
             {
-               return rsa.Key.UniqueName;        
+               return ((RSACng)rsa).Key.UniqueName;        
             }
             else return "Private key not found!";
         }
