@@ -54,7 +54,7 @@ namespace FindPrivateKeyWpf
                 string msgError = ex.Message;
                 if (ex.InnerException != null)
                 {
-                    msgError = msgError + Environment.NewLine + ex.InnerException?.Message;
+                    msgError = msgError + Environment.NewLine + ex.InnerException.Message;
                 }
                 MessageBox.Show(msgError, "Error!", MessageBoxButton.OK, MessageBoxImage.Error);
             }
